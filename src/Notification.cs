@@ -68,6 +68,14 @@ public class Notification
 
     }
 
+    public static class Param
+    {
+        public const string Controller = "Controller";
+        public const string Transform = "Transform";
+        public const string Target = "Target";
+        public const string Bullet = "Bullet";
+    }
+
     public Notification.ID Id;
     public Hashtable Data = new Hashtable();
 

@@ -51,19 +51,19 @@ public class UIUnitInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the Color unit handles multi-resource asteroids, so each one is credited once.
+	/// A Color asteroid holds one value for each type from Yellow to Red: each unit of those types
+	/// credits its own value.
 	/// </summary>
 	private void CheckMultiAsteroidType(AsteroidController asterCtrl)
 	{
-		GameSettings.AsteroidType resType = asterCtrl.GetAsteroidType();
-		if (_resourceType != GameSettings.AsteroidType.Color)
+		GameSettings.AsteroidType resType = _resourceType;
+		if (asterCtrl.GetAsteroidType() != GameSettings.AsteroidType.Color || resType == GameSettings.AsteroidType.Black)
 		{
 			return;
 		}
 
 		int[] resCounts = asterCtrl.GetMultiResourceValue();
-		// The per-type array is offset by one, since type 0 has no slot. resType is the asteroid's
-		// own type here, so for a Color asteroid this reads the slot at Color's value minus one.
+		// The per-type array is offset by one, since type 0 has no slot.
 		int resValue = resCounts[(int)resType - 1];
 		Singleton<QuestManager>.Instance.AddMinedResourceCount(resType, resValue);
 		UpdateResourceCount();
