@@ -83,7 +83,8 @@ public static class Host
 
     private static MonoBehaviour Find(string target, string handler, int argCount = 0)
     {
-        MonoBehaviour[] scripts = Object.FindObjectsOfType<MonoBehaviour>();
+        MonoBehaviour[] scripts = Object.FindObjectsOfType<MonoBehaviour>()
+            .Where(s => s.gameObject.scene.name == SceneManager.GetActiveScene().name).ToArray();
         if (target == null)
         {
             return scripts.FirstOrDefault(s => s.GetType().GetMethods()

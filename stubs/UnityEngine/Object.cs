@@ -199,6 +199,17 @@ namespace UnityEngine
             get { return this; }
         }
 
+        /// <summary>Objects kept by DontDestroyOnLoad stand in a scene of that name, as in Unity.</summary>
+        public SceneManagement.Scene scene
+        {
+            get
+            {
+                Transform root = transform;
+                while (root.parent != null) root = root.parent;
+                return root.gameObject.kept ? new SceneManagement.Scene { name = "DontDestroyOnLoad" } : SceneManagement.SceneManager.activeScene;
+            }
+        }
+
         public bool activeSelf
         {
             get { return active; }
