@@ -16,6 +16,7 @@ public abstract class Scene
     {
         Engine.Reset();
         Layouts.Register();
+        Random.InitState(1);
     }
 
     protected static GameManager Game
