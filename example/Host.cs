@@ -76,7 +76,14 @@ public static class Host
             return "no handler: " + line;
         }
 
-        script.GetType().GetMethod(call[0], BindingFlags.Public | BindingFlags.Instance).Invoke(script, args);
+        try
+        {
+            script.GetType().GetMethod(call[0], BindingFlags.Public | BindingFlags.Instance).Invoke(script, args);
+        }
+        catch (TargetInvocationException e)
+        {
+            return line + " failed: " + e.InnerException;
+        }
         Frames(_settleTime);
         return null;
     }

@@ -92,7 +92,7 @@ public static class Layouts
         GameObject info = Obj("Info", null, false);
         info.AddComponent<InfoPopUp>();
         Label("About", info.transform, "Clear the stations of asteroids, fight enemy ships, mine for quests.");
-        Add<MainMenu>(Obj("MainMenu"), "_splash", Label("Splash", null, "Space Cleaner").gameObject,
+        Add<MainMenu>(Obj("MainMenu"), "_splash", Label("Splash", null, "Splash").gameObject,
             "_settings", settings.GetComponent<SettingsPopUp>(), "_info", info.GetComponent<InfoPopUp>(),
             "_messagePopUp", MessagePopUp(), "_camera", Obj("Camera").AddComponent<Camera>());
     }

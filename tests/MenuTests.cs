@@ -19,7 +19,7 @@ public class MenuTests : Scene
         Assert.False(Game.IsLocationLocked(GameSettings.LocationType.Earth));
         Assert.False(Game.IsGunLocked(GameSettings.GunType.MachineGun));
         Assert.Equal(100, Game.ShipHealth);
-        Assert.Equal(new[] { "Space Cleaner" }, Texts("Splash"));
+        Assert.Equal(new[] { "Splash" }, Texts("Splash"));
         Assert.True(Game.IsPlayServicesAuth());
         Assert.Equal(1, Platform.Scores["LEADERBOARD_ID_QUESTS"]);
 
