@@ -79,11 +79,6 @@ namespace UnityEngine
             released.Add(key.ToString());
         }
 
-        public static void ReleaseMouseButton(int button)
-        {
-            released.Add("Mouse" + button);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
             return released.Contains(key.ToString());
