@@ -96,6 +96,7 @@ namespace UnityEngine
             go.transform.localPosition = source.transform.localPosition;
             go.transform.rotation = source.transform.rotation;
             go.transform.localScale = source.transform.localScale;
+            if (source.transform is RectTransform rect) ((RectTransform)go.transform).sizeDelta = rect.sizeDelta;
             map[source] = go;
             map[source.transform] = go.transform;
             foreach (Component c in source.components.Skip(1))
