@@ -147,8 +147,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) Engine.destroyQueue.Add(go);
+            if (obj is GameObject go) Engine.destroyQueue.Add(go);
         }
 
         public static void DontDestroyOnLoad(Object target)
