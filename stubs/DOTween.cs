@@ -23,7 +23,6 @@ namespace DG.Tweening
     public class Tweener
     {
         internal UnityEngine.Object target;
-        internal Func<Vector3> get;
         internal Action<Vector3> set;
         internal Vector3 start;
         internal Vector3 end;
@@ -86,7 +85,7 @@ namespace DG.Tweening
 
         internal static Tweener To(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration)
         {
-            var tween = new Tweener { target = target, get = get, set = set, start = get(), end = end, duration = duration };
+            var tween = new Tweener { target = target, set = set, start = get(), end = end, duration = duration };
             tweens.Add(tween);
             return tween;
         }
