@@ -31,8 +31,8 @@ public static class Host
     {
         for (float t = 0; t < seconds; t += Time.deltaTime)
         {
-            AimController aim = Object.FindObjectOfType<AimController>();
-            if (_looked != null && aim != null)
+            AimController aim = _looked == null ? null : Object.FindObjectOfType<AimController>();
+            if (aim != null)
             {
                 aim.transform.position = _looked.position;
             }
