@@ -20,12 +20,14 @@ public class AsteroidsScene : MonoBehaviour
     [SerializeField] private UIMissionControl _missionControl;
 
     private int _asteroidsLeft;
+    private int _enemiesLeft;
 
     private void Start()
     {
         NotificationCenter.Subscribe(Notification.ID.Shot, OnShot);
         NotificationCenter.Subscribe(Notification.ID.AsteroidPreDestroy, OnAsteroidPreDestroy);
         NotificationCenter.Subscribe(Notification.ID.ShipHealthUpdate, OnShipHealthUpdate);
+        NotificationCenter.Subscribe(Notification.ID.EnemyDestroyCountUpdate, OnEnemyDestroyCountUpdate);
 
         Singleton<GameManager>.Instance.Initialize();
         AsteroidController.MaxResourceValue = 0;
@@ -44,8 +46,8 @@ public class AsteroidsScene : MonoBehaviour
             }
         }
 
-        int enemyCount = Singleton<GameSettings>.Instance.GetStationEnemyCount(stationId);
-        for (int i = 0; i < enemyCount; i++)
+        _enemiesLeft = Singleton<GameSettings>.Instance.GetStationEnemyCount(stationId);
+        for (int i = 0; i < _enemiesLeft; i++)
         {
             GameObject enemy = Instantiate(_enemyProto);
             enemy.transform.SetParent(_enemiesParent);
@@ -60,6 +62,7 @@ public class AsteroidsScene : MonoBehaviour
         NotificationCenter.Unsubscribe(Notification.ID.Shot, OnShot);
         NotificationCenter.Unsubscribe(Notification.ID.AsteroidPreDestroy, OnAsteroidPreDestroy);
         NotificationCenter.Unsubscribe(Notification.ID.ShipHealthUpdate, OnShipHealthUpdate);
+        NotificationCenter.Unsubscribe(Notification.ID.EnemyDestroyCountUpdate, OnEnemyDestroyCountUpdate);
     }
 
     private void OnShot(Notification n)
@@ -90,6 +93,18 @@ public class AsteroidsScene : MonoBehaviour
         Singleton<GameSettings>.Instance.UpdateStationsActive(stationId);
         Singleton<GameManager>.Instance.SFX.SuccessSound();
         Singleton<NavigationManager>.Instance.ChangeScene(GameManager.SceneName.LocationScene);
+    }
+
+    /// <summary>
+    /// The battle is over with the station's last enemy: the music goes back to a base theme.
+    /// </summary>
+    private void OnEnemyDestroyCountUpdate(Notification n)
+    {
+        _enemiesLeft--;
+        if (_enemiesLeft == 0)
+        {
+            NotificationCenter.Send(Notification.ID.BaseMusicTheme);
+        }
     }
 
     private void OnShipHealthUpdate(Notification n)

@@ -45,6 +45,12 @@ public class LocationScene : MonoBehaviour
             return;
         }
 
+        // The last planet is the end of the journey, which the main menu congratulates once.
+        if (locType == GameSettings.LocationType.Planet3)
+        {
+            Singleton<GameManager>.Instance.FinalGame = true;
+        }
+
         Singleton<NavigationManager>.Instance.SetLocation(locType);
         _stationSelect.Initialize(locType);
     }

@@ -114,5 +114,12 @@ public class BattleTests : Scene
 
         Do("wait 7");
         Assert.StartsWith("Battle", Game.GetMusicClip().name);
+
+        Do("look EnemyController#0");
+        for (int i = 0; i < 10 && Game.GetEnemyDestroyCount() == 0; i++)
+        {
+            Do("wait 2");
+        }
+        Assert.StartsWith("Space", Game.GetMusicClip().name);
     }
 }

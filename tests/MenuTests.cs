@@ -33,9 +33,9 @@ public class MenuTests : Scene
     [Fact]
     public void TheFinalMessageShowsOnceAndTheBoardsWaitForASignIn()
     {
-        Game.FinalGame = true;
+        Game.UnlockLocation(GameSettings.LocationType.Planet3);
         Game.PlayServicesAuthenticating = true;
-        Play("OnClickLeaderboard", "OnClickAchievements");
+        Play("OnClickStart", "OnClickLocation 5", "OnClickReturn", "OnClickLeaderboard", "OnClickAchievements");
 
         var local = (Local)Social.Active;
         Assert.False(Game.IsPlayServicesAuth());
