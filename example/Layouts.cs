@@ -112,7 +112,10 @@ public static class Layouts
             "_title", Label("Title", slot.transform), "_price", Label("Price", slot.transform),
             "_yesnoPopUp", yesNo.GetComponent<YesNoPopUp>(), "_messagePopUp", MessagePopUp());
 
+        GameObject canvas = Obj("Canvas");
         GameObject grid = new GameObject("Grid", typeof(RectTransform));
+        grid.transform.SetParent(canvas.transform);
+        canvas.transform.position = new Vector3(0, 0, 3);
         Add<GridLayoutGroup>(grid, "spacing", new Vector2(20, 0));
         Add<UpgradeInventory>(Obj("Inventory"), "_slotProto", slot,
             "_locations", Assets<Sprite>(Enum.GetNames(typeof(GameSettings.LocationType))),

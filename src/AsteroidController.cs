@@ -103,7 +103,7 @@ public class AsteroidController : MonoBehaviour {
     {
         _health -= damage;
 
-        if (_health > 0)
+        if (_health > 0 || _isAsteroidDestroy)
             return;
 
         // The pre-destroy notice is sent before the flag is set and the count is updated.

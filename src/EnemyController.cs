@@ -195,9 +195,9 @@ public class EnemyController : MonoBehaviour {
     {
         _health -= damage;
 
-        // Destruction is flagged once health reaches zero or below, and the kill is reported with
-        // the starting health.
-        if (_health > 0)
+        // Destruction is flagged once health reaches zero or below, and the kill is reported once,
+        // with the starting health.
+        if (_health > 0 || _isEnemyDestroy)
             return;
 
         _isEnemyDestroy = true;

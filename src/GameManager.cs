@@ -287,6 +287,9 @@ public class GameManager : Singleton<GameManager>
         return PlayerPrefs.GetInt(string.Empty + locType + DataId.StationRespawnTime + stationId, 0);
     }
 
+    // Stations whose countdown chain is running, by their stored key.
+    private readonly HashSet<string> _stationRespawnCountdowns = new HashSet<string>();
+
     /// <summary>
     /// Each run waits one second, takes one off the stored time and then starts a fresh copy of
     /// itself. The stored value is the remaining seconds. The chain ends only after the stored
@@ -301,6 +304,7 @@ public class GameManager : Singleton<GameManager>
         // sending any update.
         if (count <= 0)
         {
+            _stationRespawnCountdowns.Remove(string.Empty + locType + DataId.StationRespawnTime + stationId);
             NotificationCenter.Send(new Notification(Notification.ID.StationRespawnFinished)
             {
                 Data = {{"LocationType", locType}, {"StationId", stationId}}
@@ -327,8 +331,11 @@ public class GameManager : Singleton<GameManager>
         {
             Data = {{"LocationType", locType}, {"StationId", stationId}}
         });
-        // Every call starts its own countdown chain for this station.
-        StartCoroutine(ReduceStationRespawnTime(locType, stationId));
+        // One countdown chain a station: a chain already running goes on from the new time.
+        if (_stationRespawnCountdowns.Add(string.Empty + locType + DataId.StationRespawnTime + stationId))
+        {
+            StartCoroutine(ReduceStationRespawnTime(locType, stationId));
+        }
     }
 
     public int GetUserResourceCount(GameSettings.AsteroidType asteroid)

@@ -56,9 +56,9 @@ public class UIAsteroidInfoController : MonoBehaviour
 			SpriteRenderer scale = _scales[i];
 			scale.color = Singleton<GameSettings>.Instance.UIResourceColors[(int)type];
 			float maxScaleDivider = 1f / (float)_scales.Length;
-			// Turns on the bars whose upper bound lies below the fill ratio, and always turns on
-			// the first bar. For example, with 4 bars and a value of 0.6, bars 0 and 1 are on.
-			bool active = ((i + 1) * maxScaleDivider) < value || i == 0;
+			// Turns on the bars whose upper bound lies at or below the fill ratio, and always turns
+			// on the first bar. For example, with 4 bars and a value of 0.6, bars 0 and 1 are on.
+			bool active = ((i + 1) * maxScaleDivider) <= value || i == 0;
 			scale.gameObject.SetActive(active);
 		}
 	}

@@ -37,6 +37,7 @@ public class UIEnemyInfoController : MonoBehaviour
         {
             _main.SetActive(false);
             _enemySelected = null;
+            NotificationCenter.Send(Notification.ID.EnemyInfoHide);
             return;
         }
 
@@ -54,8 +55,6 @@ public class UIEnemyInfoController : MonoBehaviour
         {
             _main.SetActive(false);
             _enemySelected = null;
-            // Hide is sent only when no enemies exist. When enemies exist but none is visible, no
-            // hide message is sent, so the asteroid readout stays hidden.
             NotificationCenter.Send(Notification.ID.EnemyInfoHide);
             return;
         }
@@ -69,11 +68,17 @@ public class UIEnemyInfoController : MonoBehaviour
         {
             _enemySelected = null;
             _main.SetActive(false);
+            NotificationCenter.Send(Notification.ID.EnemyInfoHide);
             return;
         }
 
         _enemySelected = renderersCulled[UnityEngine.Random.Range(0, renderersCulled.Length)].transform;
         UpdateEnemyInfo();
+        if (_enemySelected == null)
+        {
+            return;
+        }
+
         _main.SetActive(true);
 
         // Show is sent on every cycle that has a visible enemy, not only when the readout first
@@ -104,6 +109,7 @@ public class UIEnemyInfoController : MonoBehaviour
         {
             _enemySelected = null;
             _main.SetActive(false);
+            NotificationCenter.Send(Notification.ID.EnemyInfoHide);
         }
     }
 

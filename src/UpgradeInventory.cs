@@ -265,7 +265,7 @@ public class UpgradeInventory : MonoBehaviour
         Singleton<GameManager>.Instance.Initialize();
 
         // Remembered so each category switch can scroll the grid back to its start.
-        _startPosGrid = _gridGroup.transform.position;
+        _startPosGrid = _gridGroup.transform.localPosition;
 
         //Create all location slots
         foreach (GameSettings.LocationType type in System.Enum.GetValues(typeof(GameSettings.LocationType)))

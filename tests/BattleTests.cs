@@ -107,6 +107,21 @@ public class BattleTests : Scene
     }
 
     [Fact]
+    public void ASpriteWithoutAnEnemyLeavesTheAsteroidReadoutShown()
+    {
+        Play("OnClickStart", "OnClickLocation 0", "StationPanel#0 OnClick");
+        var shown = Listen(Notification.ID.EnemyInfoShow);
+        GameObject debris = new GameObject("Debris");
+        debris.AddComponent<SpriteRenderer>();
+        debris.transform.SetParent(GameObject.Find("Enemies").transform);
+
+        Do("wait 2");
+        Assert.Empty(shown);
+        Assert.Null(GameObject.Find("Aim1"));
+        Assert.NotNull(GameObject.Find("AsteroidInfo"));
+    }
+
+    [Fact]
     public void AnEnemysFirstShotSwitchesToTheBattleTheme()
     {
         Play("OnClickStart", "StationPanel#0 OnClick");

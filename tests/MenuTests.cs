@@ -82,6 +82,7 @@ public class MenuTests : Scene
         Assert.Equal(new[] { "Cash: <color=#FFBB00FF>800 Cr</color>" }, Texts("Cash"));
 
         Do("OnClickWeapons", "UpgradeInventorySlot#1 OnClick", "OnClickYes");
+        Assert.Equal(Vector3.zero, Grid().localPosition);
         Assert.False(Game.IsGunLocked(GameSettings.GunType.Cannon));
         Assert.Equal(5, Object.FindObjectsOfType<UpgradeInventorySlot>().Length);
         Do("UpgradeInventorySlot#1 OnClick", "OnClickYes");
