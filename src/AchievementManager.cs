@@ -98,7 +98,7 @@ public class AchievementManager : Singleton<AchievementManager>
 	/// <summary>
 	/// Must be called once; repeated calls would subscribe each handler again and run checks twice.
 	/// </summary>
-	public void Initilalize()
+	public void Initialize()
 	{
 		NotificationCenter.Subscribe(Notification.ID.EnemyDestroyCountUpdate, CheckEnemy);
         NotificationCenter.Subscribe(Notification.ID.DestroyAsteroidsCountUpdate, CheckAsteroids);

@@ -640,8 +640,8 @@ public class GameManager : Singleton<GameManager>
 
     private void CheckFirstInitialization()
     {
-        bool firstInitile = PlayerPrefs.GetInt(string.Empty + DataId.FirstInitialize, 0) == 1;
-        if (firstInitile)
+        bool isFirstInitialized = PlayerPrefs.GetInt(string.Empty + DataId.FirstInitialize, 0) == 1;
+        if (isFirstInitialized)
         {
             return;
         }
@@ -650,7 +650,7 @@ public class GameManager : Singleton<GameManager>
         FirstInitialization();
     }
 
-    #region Acievement
+    #region Achievement
 
     public float GetAchievementProgress(string achId)
     {
@@ -791,7 +791,7 @@ public class GameManager : Singleton<GameManager>
         Singleton<GameSettings>.Instance.Initialize();
         Singleton<QuestManager>.Instance.Initialize();
 
-        Singleton<AchievementManager>.Instance.Initilalize();
+        Singleton<AchievementManager>.Instance.Initialize();
 
         // This creates the music AudioSource. PlayMusic, MuteMusic and SetMusicClip need that
         // source, so they only work after this call.

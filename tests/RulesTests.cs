@@ -67,7 +67,7 @@ public class RulesTests : Scene
     [Fact]
     public void AchievementsAreReportedOnlyWhenSignedIn()
     {
-        AchievementManager.Instance.Initilalize();
+        AchievementManager.Instance.Initialize();
         Game.IncreaseEnemyDestroyCount(100);
 
         AchievementManager.Instance.UpdateToPost();
