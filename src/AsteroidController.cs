@@ -64,14 +64,14 @@ public class AsteroidController : MonoBehaviour {
 
     float GetRandomAsteroidDistance()
     {
-        float gole = GetGoldilocksArea();
-        float rr = Random.Range(-gole, gole);
-        float ff = GetPlayerFreeAreaBorder();
+        float goldilocksArea = GetGoldilocksArea();
+        float distance = Random.Range(-goldilocksArea, goldilocksArea);
+        float freeAreaBorder = GetPlayerFreeAreaBorder();
         // Pushes each axis out by 5, so coordinates fall in [-11, -5] or [5, 11] and keep a clear
         // area around the player.
-        rr = rr < 0 ? rr - ff : rr + ff;
+        distance = distance < 0 ? distance - freeAreaBorder : distance + freeAreaBorder;
 
-        return rr;
+        return distance;
     }
 
     Vector3 GetRandomAngle3D()
@@ -116,9 +116,8 @@ public class AsteroidController : MonoBehaviour {
     {
         // Integer Random.Range excludes max, e.g. 10 to 20 with factor 1.5 gives 15 to 28.5, then
         // rounded.
-        float gg = Random.Range(min, max) * factor;
-        int rInt = Mathf.RoundToInt(gg);
-        return rInt;
+        float resource = Random.Range(min, max) * factor;
+        return Mathf.RoundToInt(resource);
     }
 
     public void Initialize(GameSettings.AsteroidType astType, int stationId, int id)
@@ -143,9 +142,8 @@ public class AsteroidController : MonoBehaviour {
         int maxPower = Singleton<GameSettings>.Instance.GetAsteroidMaxHealth(astType);
         // Health never reaches maxPower times the factor, since integer Range excludes the upper
         // bound.
-        float gg = Random.Range(minPower, maxPower) * powerFactor;
-        int powerInt = Mathf.RoundToInt(gg);
-        _healthOnStart = powerInt;
+        float power = Random.Range(minPower, maxPower) * powerFactor;
+        _healthOnStart = Mathf.RoundToInt(power);
         _health = _healthOnStart;
 
         float resFactor = Singleton<GameSettings>.Instance.GetStationAsteroidsResourceFactor(stationId);

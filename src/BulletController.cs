@@ -59,16 +59,16 @@ public class BulletController : MonoBehaviour
     void AddExplosion(Vector3 pos, Quaternion rotation, int id)
     {
         GameObject explosion = Instantiate(_explosionObjects[id], pos, rotation);
-        AudioSource aurSour = explosion.GetComponent<AudioSource>();
+        AudioSource audioSource = explosion.GetComponent<AudioSource>();
         // The explosion's audio is muted whenever GameManager.Sound is true.
-        aurSour.mute = Singleton<GameManager>.Instance.Sound;
+        audioSource.mute = Singleton<GameManager>.Instance.Sound;
     }
 
     void AddHitDamage(Vector3 pos, Quaternion rotation, int id)
     {
         GameObject explosion = Instantiate(_hitDamage, pos, rotation);
-        AudioSource aurSour = explosion.GetComponent<AudioSource>();
-        aurSour.mute = Singleton<GameManager>.Instance.Sound;
+        AudioSource audioSource = explosion.GetComponent<AudioSource>();
+        audioSource.mute = Singleton<GameManager>.Instance.Sound;
     }
 
     void OnCollisionEnter(Collision collision)

@@ -16,8 +16,8 @@ public class ControlPanelTask : MonoBehaviour
         int index = (int)asterType;
         _icon.sprite = _iconsSprite[index];
 
-        GameSettings.AsteroidName field = (GameSettings.AsteroidName)index;
-        _taskText.text = field.ToString() + " - " + count;
+        GameSettings.AsteroidName resourceName = (GameSettings.AsteroidName)index;
+        _taskText.text = resourceName + " - " + count;
     }
 
     public void SetActive(bool value)

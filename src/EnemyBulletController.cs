@@ -30,10 +30,10 @@ public class EnemyBulletController : MonoBehaviour
     {
         int maxLevelEnemyCount = Singleton<GameSettings>.Instance.GetEnemyMaxLevelCount();
 
-        float f = _horisontRadiusMoveTimeMax - _horisontRadiusMoveTimeMin;
+        float timeDifference = _horisontRadiusMoveTimeMax - _horisontRadiusMoveTimeMin;
         // Higher levels fly faster: with max level count 4, level 2 gives 3 - (2*2)/4 = 2 s. A max
         // level count of zero divides by zero.
-        float time = _horisontRadiusMoveTimeMax - ( (f * enemyLevel) / maxLevelEnemyCount);
+        float time = _horisontRadiusMoveTimeMax - ( (timeDifference * enemyLevel) / maxLevelEnemyCount);
         
         return time;
     }
@@ -73,21 +73,21 @@ public class EnemyBulletController : MonoBehaviour
 
     public void MissMoving(int enemyLevel)
     {
-        // This point is never used; dir1 sets the flight direction.
+        // This point is never used; dir sets the flight direction.
         Vector3 targetPoint = GetDirection();
         float time = GetMaxTime(enemyLevel);
 
-        Vector3 dir1 = GetDirection();
-        RotateBulletTo(dir1);
+        Vector3 dir = GetDirection();
+        RotateBulletTo(dir);
 
-        float dist1 = Vector3.Distance(transform.position, dir1);
-        // Extends the line through dir1 by a further 30 units, e.g. dist1 10 gives scale 4 and a
+        float dist = Vector3.Distance(transform.position, dir);
+        // Extends the line through dir by a further 30 units, e.g. dist 10 gives scale 4 and a
         // point 40 units away.
-        float scale1 = (_horisontRadius + dist1) / dist1;
-        Vector3 maxPoint = transform.position + (dir1 - transform.position) * scale1;
+        float scale = (_horisontRadius + dist) / dist;
+        Vector3 maxPoint = transform.position + (dir - transform.position) * scale;
 
-        float dist2 = Vector3.Distance(transform.position, maxPoint);
-        float timeCalc = (dist2 * time) / _horisontRadius;
+        float maxDist = Vector3.Distance(transform.position, maxPoint);
+        float timeCalc = (maxDist * time) / _horisontRadius;
 
         transform.DOMove(maxPoint, timeCalc)
             .SetEase(Ease.Linear).OnComplete(() => 

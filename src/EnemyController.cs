@@ -99,24 +99,24 @@ public class EnemyController : MonoBehaviour {
 
     void CreateBullet(float hitChance)
     {
-        GameObject createEnemyBul = Instantiate(_bulletProto, 
+        GameObject bulletObject = Instantiate(_bulletProto, 
             transform.position, transform.rotation);
         
         // A null parent, when "EnemyBullets" was not found, leaves the bullet at the scene root.
-        createEnemyBul.transform.SetParent(_enemyBulletsParent);
+        bulletObject.transform.SetParent(_enemyBulletsParent);
         
-        AudioSource aurSour = createEnemyBul.GetComponent<AudioSource>();
-        aurSour.mute = Singleton<GameManager>.Instance.Sound;
+        AudioSource audioSource = bulletObject.GetComponent<AudioSource>();
+        audioSource.mute = Singleton<GameManager>.Instance.Sound;
 
-        EnemyBulletController bul = createEnemyBul.GetComponent<EnemyBulletController>();
+        EnemyBulletController bullet = bulletObject.GetComponent<EnemyBulletController>();
 
         if (Random.value < hitChance)
         {
-            bul.HitMoving(_level, _damage);
+            bullet.HitMoving(_level, _damage);
         }
         else
         {
-            bul.MissMoving(_level);
+            bullet.MissMoving(_level);
         }
     }
 

@@ -204,13 +204,13 @@ public class InAppPurchaseManager : MonoBehaviour, IStoreListener
 
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
-        bool _error = false;
+        bool isKnownProduct = false;
 
         foreach (var productName in _products)
         {
             if (String.Equals(args.purchasedProduct.definition.id, productName, StringComparison.Ordinal))
             {
-                _error = true;
+                isKnownProduct = true;
                 Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 
                 Notification n = new Notification(Notification.ID.ItemPurchaseSuccess);
@@ -219,7 +219,7 @@ public class InAppPurchaseManager : MonoBehaviour, IStoreListener
             }
         }
 
-        if (!_error)
+        if (!isKnownProduct)
         {
             Debug.LogError(string.Format("ProcessPurchase: FAIL. Unrecognized product: '{0}'", args.purchasedProduct.definition.id));
         }

@@ -14,9 +14,9 @@ public class UpgradeScene : MonoBehaviour
 
     private void UpdateCamera()
     {
-        float screenAspect = _defaultAspect / _camera.aspect;
+        float multiplier = _defaultAspect / _camera.aspect;
         // Multiplies the current size, so this must run only once per scene load.
-        _camera.orthographicSize *= screenAspect;
+        _camera.orthographicSize *= multiplier;
     }
 
     void Start()
