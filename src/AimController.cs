@@ -36,13 +36,13 @@ public class AimController : MonoBehaviour
             Shot();
         }
 
-        float RateDifference = _bulletRateMax - _bulletRateMin;
+        float rateDifference = _bulletRateMax - _bulletRateMin;
         GameSettings.GunType gunType = Singleton<GameManager>.Instance.CurrentGun;
         int maxGunUpgradesCount = Singleton<GameSettings>.Instance.GetGunSpeedUpgradesCount(gunType);
         int currentGunUpgradesCount = Singleton<GameManager>.Instance.GetGunSpeedUpgrade(gunType);
         // With 5 upgrades max and 4 bought, the delta is 0.25 * 4/4 = 0.25, giving 0.1 s; a max
         // count of 1 divides by zero.
-        float deltaRate = (RateDifference) * currentGunUpgradesCount / (maxGunUpgradesCount - 1);
+        float deltaRate = rateDifference * currentGunUpgradesCount / (maxGunUpgradesCount - 1);
         float bulletRate = _bulletRateMax - deltaRate;
         Invoke("AnimateShooting", bulletRate);
     }

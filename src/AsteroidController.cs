@@ -49,7 +49,7 @@ public class AsteroidController : MonoBehaviour {
     float GetGoldilocksArea()
     {
         // Returns -6, so the range below is symmetric in [-6, 6].
-        return -_asteroidsMaxDistance + 5f;
+        return -_asteroidsMaxDistance + _playerFreeAreaBorder;
     }
 
     float GetPlayerFreeAreaBorder()

@@ -28,9 +28,7 @@ public class BulletController : MonoBehaviour
 
     public void MoveToParentInside(Transform parent)
     {
-        Vector3 a = transform.position * 1f;
-        Vector3 b = parent.position * 1f;
-        float dist = Vector3.Distance(a, b);
+        float dist = Vector3.Distance(transform.position, parent.position);
         // Travel time scales with distance over the full range, e.g. dist 10, maxDistance 20,
         // maxTime 1 gives 0.5 s.
         float timeCalc = (dist / _maxDistance) * _maxTime;

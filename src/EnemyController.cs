@@ -47,9 +47,8 @@ public class EnemyController : MonoBehaviour {
         InitStartPosition();
         InitEnemyBulletsParent();
 
-        float ShotDelay = _shotDelayMin;
         // First shot lands between 3.5 and 6.5 s after spawn.
-        float randomShotDelay = Random.Range(-ShotDelay, ShotDelay);
+        float randomShotDelay = Random.Range(-_shotDelayMin, _shotDelayMin);
         Invoke("Shot", _shotDelayStart + randomShotDelay);
     }
 
@@ -79,7 +78,7 @@ public class EnemyController : MonoBehaviour {
 
         int maxLevelEnemyCount = Singleton<GameSettings>.Instance.GetEnemyMaxLevelCount();
         // Level factor falls from 1 at level 0 to 0 at the max level count.
-        float levelFactor = 1f - (float)_level / (float)maxLevelEnemyCount;
+        float levelFactor = 1f - (float)_level / maxLevelEnemyCount;
 
         float hitDiffBtwMinMax = _hitChanceMax - _hitChanceMin;
         // Hit chance runs from 0.6 at level 0 down to 0.3 at the max level, so higher levels hit

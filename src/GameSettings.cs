@@ -92,8 +92,7 @@ public class GameSettings : Singleton<GameSettings>
 
     public int GetStationsCount(GameSettings.LocationType locationType)
     {
-        int loc = (int)locationType;
-        return _stationsCount[loc];
+        return _stationsCount[(int)locationType];
     }
 
     #endregion
@@ -136,15 +135,13 @@ public class GameSettings : Singleton<GameSettings>
     private int GetGunPowerUpgradePrice(GunType gunType, int upgLevel)
     {
         int price = _gunPrice[(int) gunType];
-        float pr = (float) price * _gunPowerUpgPriceFactor * (float) upgLevel;
-        return Mathf.RoundToInt(pr);
+        return Mathf.RoundToInt(price * _gunPowerUpgPriceFactor * upgLevel);
     }
 
     private int GetGunSpeedUpgradePrice(GunType gunType, int upgLevel)
     {
         int price = _gunPrice[(int)gunType];
-        float pr = (float)price * _gunSpeedUpgPriceFactor * (float)upgLevel;
-        return Mathf.RoundToInt(pr);
+        return Mathf.RoundToInt(price * _gunSpeedUpgPriceFactor * upgLevel);
     }
 
 

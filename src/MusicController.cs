@@ -25,7 +25,7 @@ public class MusicController : MonoBehaviour
     void Start()
     {
         NotificationCenter.Subscribe(Notification.ID.BattleMusicTheme, PlayBattleTheme);
-        NotificationCenter.Subscribe(Notification.ID.BaseMusicTheme, PlayBaseTheme);;
+        NotificationCenter.Subscribe(Notification.ID.BaseMusicTheme, PlayBaseTheme);
 
         PlayBaseTheme();
 

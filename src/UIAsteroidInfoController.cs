@@ -49,13 +49,13 @@ public class UIAsteroidInfoController : MonoBehaviour
         
 		int resValue = asterCtrl.GetSingleResourceValue();
 		int maxResValue = AsteroidController.MaxResourceValue;
-		float value = (float)resValue / (float)maxResValue;
+		float value = (float)resValue / maxResValue;
         
 		for (int i = 0; i < _scales.Length; i++)
 		{
 			SpriteRenderer scale = _scales[i];
 			scale.color = Singleton<GameSettings>.Instance.UIResourceColors[(int)type];
-			float maxScaleDivider = 1f / (float)_scales.Length;
+			float maxScaleDivider = 1f / _scales.Length;
 			// Turns on the bars whose upper bound lies at or below the fill ratio, and always turns
 			// on the first bar. For example, with 4 bars and a value of 0.6, bars 0 and 1 are on.
 			bool active = ((i + 1) * maxScaleDivider) <= value || i == 0;
@@ -65,8 +65,8 @@ public class UIAsteroidInfoController : MonoBehaviour
 	
 	private void SetMultiScaleInfo(AsteroidController asterCtrl)
 	{
-		// Slot 5 of the sprite table holds the mixed-resource icon.
-		_singleIcon.sprite = _singleIconSprites[5];
+		// The Color slot of the sprite table holds the mixed-resource icon.
+		_singleIcon.sprite = _singleIconSprites[(int)GameSettings.AsteroidType.Color];
 		_multiSeparators.SetActive(true);
         
 		for (int i = 0; i < _scales.Length; i++)
@@ -131,7 +131,7 @@ public class UIAsteroidInfoController : MonoBehaviour
 
 	private void OnAsteroidDestroy(Notification n)
 	{
-		Transform asterTransform = (Transform)n.Data["Transform"];
+		Transform asterTransform = (Transform)n.Data[Notification.Param.Transform];
 		if (asterTransform == _asteroidSelected)
 		{
 			_asteroidSelected = null;

@@ -44,7 +44,7 @@ public class UIEnemyInfoController : MonoBehaviour
         int health = enemyCtrl.GetEnemyHealth();
         int startHealth = enemyCtrl.GetStartEnemyHealth();
         // A start health of zero gives a non-finite scale.
-        float value = (float)health / (float)startHealth;
+        float value = (float)health / startHealth;
         _scale.DOScaleX(value, _animAimsTime);
 	}
 
@@ -104,7 +104,7 @@ public class UIEnemyInfoController : MonoBehaviour
 
     private void OnEnemyDestroy(Notification n)
     {
-        Transform enemyTransform = (Transform)n.Data["Transform"];
+        Transform enemyTransform = (Transform)n.Data[Notification.Param.Transform];
         if (enemyTransform == _enemySelected)
         {
             _enemySelected = null;

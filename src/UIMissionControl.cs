@@ -99,7 +99,7 @@ public class UIMissionControl : MonoBehaviour
 	{
 		// The fraction of asteroids left. For example, with 3 of 12 destroyed the bar scale is
 		// 0.75 and the digits show 9.
-		float value = 1f - ((float)_asteroidsDestroy / (float)_asteroidsCount);
+		float value = 1f - ((float)_asteroidsDestroy / _asteroidsCount);
 		_asteroidsCountPivot.DOScaleY(value, 0.3f);
 
 		_asteroidsCountText.SetNumber(_asteroidsCount - _asteroidsDestroy);
@@ -110,7 +110,7 @@ public class UIMissionControl : MonoBehaviour
 		int healthLevel = Singleton<GameManager>.Instance.ShipHealthLevel;
 		int allHealth = Singleton<GameSettings>.Instance.GetShipHealth(healthLevel);
 		int currentHealth = Singleton<GameManager>.Instance.ShipHealth;
-		float value = (float)currentHealth / (float)allHealth;
+		float value = (float)currentHealth / allHealth;
 
 		_healthCountPivot.DOScaleY(value, 0.3f);
 

@@ -24,7 +24,7 @@ public class UIUnitInfo : MonoBehaviour
 		int minedCount = Singleton<QuestManager>.Instance.GetMinedResourceCount(_resourceType);
 		int allCount = Singleton<QuestManager>.Instance.GetCurrentQuestResourcesCountNeed(_resourceType);
 
-		float minedValue = (float)minedCount / (float)allCount;
+		float minedValue = (float)minedCount / allCount;
 		// Clamped so that overshooting the target still shows a full bar. A target of zero gives a
 		// ratio that is not finite.
 		minedValue = minedValue > 1f ? 1f : minedValue;
@@ -90,7 +90,7 @@ public class UIUnitInfo : MonoBehaviour
 			return;
 		}
 
-		AsteroidController asterCtrl = (AsteroidController)n.Data["Controller"];
+		AsteroidController asterCtrl = (AsteroidController)n.Data[Notification.Param.Controller];
 		CheckMultiAsteroidType(asterCtrl);
 		CheckSingleAsteroidType(asterCtrl);
 	}

@@ -344,10 +344,9 @@ public class UpgradeInventory : MonoBehaviour
     void UpdateGridSize(int count)
     {
         RectTransform rect = _gridGroup.GetComponent<RectTransform>();
-        GridLayoutGroup grid = _gridGroup.GetComponent<GridLayoutGroup>();
         RectTransform proto = _slotProto.GetComponent<RectTransform>();        
 
-        rect.sizeDelta = new Vector2((proto.sizeDelta.x + grid.spacing.x) * count, rect.sizeDelta.y);
+        rect.sizeDelta = new Vector2((proto.sizeDelta.x + _gridGroup.spacing.x) * count, rect.sizeDelta.y);
     }    
         
     public void OnClickWeapons()
