@@ -9,9 +9,9 @@ using UnityEngine;
 public class EnemyBulletController : MonoBehaviour 
 {
     private const float _dirRadius = 0.5f;
-    private const float _horisontRadius = 30f;
-    private const float _horisontRadiusMoveTimeMax = 3f;
-    private const float _horisontRadiusMoveTimeMin = 1f;
+    private const float _horizonRadius = 30f;
+    private const float _horizonRadiusMoveTimeMax = 3f;
+    private const float _horizonRadiusMoveTimeMin = 1f;
 
     private Vector3 GetDirection()
     {
@@ -30,10 +30,10 @@ public class EnemyBulletController : MonoBehaviour
     {
         int maxLevelEnemyCount = Singleton<GameSettings>.Instance.GetEnemyMaxLevelCount();
 
-        float timeDifference = _horisontRadiusMoveTimeMax - _horisontRadiusMoveTimeMin;
+        float timeDifference = _horizonRadiusMoveTimeMax - _horizonRadiusMoveTimeMin;
         // Higher levels fly faster: with max level count 4, level 2 gives 3 - (2*2)/4 = 2 s. A max
         // level count of zero divides by zero.
-        float time = _horisontRadiusMoveTimeMax - ( (timeDifference * enemyLevel) / maxLevelEnemyCount);
+        float time = _horizonRadiusMoveTimeMax - ( (timeDifference * enemyLevel) / maxLevelEnemyCount);
         
         return time;
     }
@@ -59,7 +59,7 @@ public class EnemyBulletController : MonoBehaviour
 
         float dist = Vector3.Distance(transform.position, dir);
         // Time is per 30 units, so 15 units at 2 s per radius takes 1 s.
-        float timeCalc = (dist * time) / _horisontRadius;
+        float timeCalc = (dist * time) / _horizonRadius;
 
         transform.DOMove(dir, timeCalc)
             .SetEase(Ease.Linear).OnComplete(() => 
@@ -83,11 +83,11 @@ public class EnemyBulletController : MonoBehaviour
         float dist = Vector3.Distance(transform.position, dir);
         // Extends the line through dir by a further 30 units, e.g. dist 10 gives scale 4 and a
         // point 40 units away.
-        float scale = (_horisontRadius + dist) / dist;
+        float scale = (_horizonRadius + dist) / dist;
         Vector3 maxPoint = transform.position + (dir - transform.position) * scale;
 
         float maxDist = Vector3.Distance(transform.position, maxPoint);
-        float timeCalc = (maxDist * time) / _horisontRadius;
+        float timeCalc = (maxDist * time) / _horizonRadius;
 
         transform.DOMove(maxPoint, timeCalc)
             .SetEase(Ease.Linear).OnComplete(() => 

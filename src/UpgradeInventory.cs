@@ -184,8 +184,7 @@ public class UpgradeInventory : MonoBehaviour
 
                 slot.gameObject.SetActive(isVisible);
 
-                int cid = GetGunClassId(gunType);
-                int classID = cid + 1;
+                int classID = GetGunClassId(gunType) + 1;
 
                 // A locked gun shows its first class sprite; an owned gun shows the next class it
                 // would upgrade to.
